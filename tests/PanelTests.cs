@@ -35,9 +35,10 @@ namespace ZalvoBex.Tests
         public void StartShowsWhatThePageAnswers()
         {
             Assert.IsType<MainPage>(app.RootVisual);
-            Assert.Contains("collision: Proxy\n", Host.Print());
-            Assert.Contains("current_selection: Current selection: Door (Component)\n", Host.Print());
-            Assert.Contains("engine_name: Current engine set to CryENGINE 2\n", Host.Print());
+            var panel = Host.Print();
+            Assert.Contains("collision: Proxy\n", panel);
+            Assert.Contains("current_selection: Current selection: Door (Component)\n", panel);
+            Assert.Contains("engine_name: Current engine set to CryENGINE 2\n", panel);
         }
 
         [Fact]
@@ -118,8 +119,9 @@ namespace ZalvoBex.Tests
             Assert.Contains("spawn_no: ( ) No (disabled)\nspawn_yes: ( ) Yes (disabled)\n", panel);
             Assert.Contains("current_selection: Please select one component/group to view.\n", panel);
             Host.Call("Page", "PopulateFields", 3, 1, 2, "Frame", true, "Door", 3);
-            Assert.Contains("collision: Proxy\n", Host.Print());
-            Assert.Contains("current_selection: Please select one component/group to view.\n", Host.Print());
+            panel = Host.Print();
+            Assert.Contains("collision: Proxy\n", panel);
+            Assert.Contains("current_selection: Please select one component/group to view.\n", panel);
         }
     }
 }
