@@ -105,33 +105,27 @@ namespace ZalvoBex
             {
                 case 0:
                     this.engine_name.Text = "Engine Not Selected";
-                    Uri ENG_NONE = new Uri("/ZalvoBex;component/Images/icon-none.png", UriKind.Relative);
-                    imageBitmap.UriSource = ENG_NONE;                    
+                    imageBitmap.UriSource = new Uri("/ZalvoBex;component/Images/icon-none.png", UriKind.Relative);
                     break;
                 case 1:
                     this.engine_name.Text = "Current engine set to Orange Box";
-                    Uri ENG_OB = new Uri("/ZalvoBex;component/Images/icon-orangebox.png", UriKind.Relative);
-                    imageBitmap.UriSource = ENG_OB;                    
+                    imageBitmap.UriSource = new Uri("/ZalvoBex;component/Images/icon-orangebox.png", UriKind.Relative);
                     break;
                 case 2:
                     this.engine_name.Text = "Current engine set to Episode One";
-                    Uri ENG_EP1 = new Uri("/ZalvoBex;component/Images/icon-ep1.png", UriKind.Relative);
-                    imageBitmap.UriSource = ENG_EP1;                    
+                    imageBitmap.UriSource = new Uri("/ZalvoBex;component/Images/icon-ep1.png", UriKind.Relative);
                     break;
                 case 3:
                     this.engine_name.Text = "Current engine set to CryENGINE 2";
-                    Uri ENG_Cry2 = new Uri("/ZalvoBex;component/Images/icon-cry2.png", UriKind.Relative);
-                    imageBitmap.UriSource = ENG_Cry2;                    
+                    imageBitmap.UriSource = new Uri("/ZalvoBex;component/Images/icon-cry2.png", UriKind.Relative);
                     break;
                 case 4:
                     this.engine_name.Text = "Current engine set to CryENGINE 3";
-                    Uri ENG_Cry3 = new Uri("/ZalvoBex;component/Images/icon-cry3.png", UriKind.Relative);
-                    imageBitmap.UriSource = ENG_Cry3;                    
+                    imageBitmap.UriSource = new Uri("/ZalvoBex;component/Images/icon-cry3.png", UriKind.Relative);
                     break;
                 case 5:
                     this.engine_name.Text = "Current engine set to Unity 3D";
-                    Uri ENG_UNITY = new Uri("/ZalvoBex;component/Images/icon-unity.png", UriKind.Relative);
-                    imageBitmap.UriSource = ENG_UNITY;                    
+                    imageBitmap.UriSource = new Uri("/ZalvoBex;component/Images/icon-unity.png", UriKind.Relative);
                     break;
 
             }
